@@ -152,13 +152,13 @@ public class Game
             buttons[x - 1].SetActive(false); //Dezaktywacja przycisku
 
         //sprawdzanie zakonczenia gry:
-        if (check_if_board_full())
-        {
-            set_remis_state();
-        }
-        else if(check_if_end(round))
+        if (check_if_end(round))
         {
             set_win_state();
+        }
+        else if (check_if_board_full())
+        {
+            set_remis_state();
         }
         else
         { 
@@ -235,13 +235,13 @@ public class Game
             buttons[x - 1].SetActive(false); //Dezaktywacja przycisku
 
         //sprawdzanie zakonczenia gry:
-        if (check_if_board_full())
-        {
-            set_remis_state();
-        }
-        else if (check_if_end(round))
+        if (check_if_end(round))
         {
             set_win_state();
+        }
+        else if (check_if_board_full())
+        {
+            set_remis_state();
         }
         else
         {

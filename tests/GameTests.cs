@@ -118,6 +118,15 @@ public class GameTests
     }
 
     [Fact]
+    public void AFiveMadeWithTheLastFreeCellWins()
+    {
+        GameScene scene = Load(1);
+        Click(scene, "6 4 4 8 9 11 10 9 5 6 8 5 1 10 6 8 11 1 2 6 6 7 7 3 3 11 9 2 2 6 1 3 10 9 5 7 7 4 11 1 6 11 4 2 3 6 8 3 9 10 1 8 11 9 2 5 9 1 8 4 3 9 10 11 4 2 5 8 2 5 8 10 1 1 10 7 11 3 7 2 5 7 7 5 4 3 10 4");
+        Assert.NotEqual("REMIS", scene.Manager.info.text);
+        AssertWon(scene, "1", "0");
+    }
+
+    [Fact]
     public void RestartClearsTheBoardAndKeepsTheScores()
     {
         GameScene scene = Load(1);
