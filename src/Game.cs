@@ -92,7 +92,7 @@ public class Game
         else blueScore++;
         redScoreText.text = redScore.ToString();
         blueScoreText.text = blueScore.ToString();
-        for (int i = 0; i <= 10; i++)
+        for (int i = 0; i < width; i++)
             buttons[i].SetActive(false);
         reset_button.SetActive(true);
     }
