@@ -304,13 +304,13 @@ public class Game
         return false;
     }
 
-    public Game(int mode, GameObject r, GameObject b, Text iT, Text rsT, Text bsT)
+    public Game(int mode, GameObject red, GameObject blue, Text infoText, Text redText, Text blueText)
     {
-        redCylinder = r;
-        blueCylinder = b;
-        info = iT;
-        redScoreText = rsT;
-        blueScoreText = bsT;
+        redCylinder = red;
+        blueCylinder = blue;
+        info = infoText;
+        redScoreText = redText;
+        blueScoreText = blueText;
         gameMode = mode;
         set_info();
 
