@@ -228,8 +228,7 @@ public class Game
         board[x - 1, i] = round; // Ustawienie pionka na tablicy
 
         // Spawned 2 units higher than the human's pieces.
-        GameObject cylinder = MonoBehaviour.Instantiate(blueCylinder, spawnpoints[x - 1].transform.position + new Vector3(0f, 2f, 0f), blueCylinder.transform.rotation); //Tworzy pionek na tablicy
-        cylinders_in_board[x - 1, i] = cylinder;
+        cylinders_in_board[x - 1, i] = MonoBehaviour.Instantiate(blueCylinder, spawnpoints[x - 1].transform.position + new Vector3(0f, 2f, 0f), blueCylinder.transform.rotation); //Tworzy pionek na tablicy
 
         if (i == 0)
             buttons[x - 1].SetActive(false); //Dezaktywacja przycisku
